@@ -1,0 +1,124 @@
+using UnityEngine;
+using System.Collections;
+using Boo.Lang.Runtime;
+
+[System.Serializable]
+public class CharacterTwoAnimation : MonoBehaviour
+{
+    public Vector2 StartPos;
+    public int SwipeID = -1;
+    public float minMovement = 20.0f;
+    public float jumpSpeed = 1.0f;
+	private string current_animation = "run";
+	
+	private BoxCollider col;
+
+    public virtual void Start()
+    {
+        animation["run"].speed = 1.0f;
+        animation["slide"].speed = 1.0f;
+        animation["jump"].speed = 1.0f;
+		col = (BoxCollider)GetComponentInChildren(typeof(BoxCollider));
+    }
+
+    public virtual void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.UpArrow))
+        {
+            animation.Play("jump");
+            animation.PlayQueued("run");
+        }
+
+        if (Input.GetKeyDown(KeyCode.DownArrow))
+        {
+            animation.Play("slide");
+            animation.PlayQueued("run");
+        }
+		
+		// Tracks one finger at a time. SwipeID -1 means free, and other fingers are ignored until
+		// the tracked one ends or swipes.
+		foreach (Touch value in Input.touches)
+		{
+			Vector2 p = value.position;
+			if (value.phase == TouchPhase.Began && SwipeID == -1)
+			{
+				SwipeID = value.fingerId;
+				StartPos = p;
+			}
+			else
+			{
+				if (value.fingerId == SwipeID)
+				{
+					Vector2 Swipe = p - StartPos;
+					// Past minMovement pixels the swipe fires once. Resetting SwipeID stops the
+					// same drag from triggering again.
+					if (value.phase == TouchPhase.Moved && Swipe.magnitude > minMovement)
+					{
+						SwipeID = -1;
+						// Swipes more sideways than vertical do nothing.
+						if (Mathf.Abs(Swipe.x) <= Mathf.Abs(Swipe.y))
+						{
+							if (Swipe.y > 0)
+							{
+								animation.Play("jump");
+            					animation.PlayQueued("run");
+							}
+							else
+							{
+								animation.Play("slide");
+            					animation.PlayQueued("run");
+							}
+						}
+					}
+					else
+					{
+						if (value.phase == TouchPhase.Ended || value.phase == TouchPhase.Canceled)
+						{
+							SwipeID = -1;
+						}
+					}
+				}
+			}
+		}
+		
+		// The hit box follows the move: raised 0.9 for a jump, 0.6 for a slide.
+		if (animation.IsPlaying("run")) 
+			col.center = new Vector3(0F, 0F, 0F);
+		else if (animation.IsPlaying("jump")) 
+			col.center = new Vector3(0F, 0.9F, 0F);
+		else if (animation.IsPlaying("slide")) 
+			col.center = new Vector3(0F, 0.6F, 0F);
+    }
+	
+	public virtual void  Die ()
+	{
+		// With Update off, input cannot cut into the death animation, while the coroutine keeps
+		// running.
+		enabled = false;
+		StartCoroutine(PlayDeath());
+	}
+	
+	public virtual IEnumerator  PlayDeath ()
+	{
+		animation.Play("death");
+		//wait for death to finish playing
+		while (animation.isPlaying)
+			yield return null;
+		//score and stuff and then reload the main menu
+		Road roadScript = (Road)((Road)Object.FindObjectOfType(typeof(Road))).GetComponent(typeof(Road));
+		PlayerPrefs.SetInt("cur_score", roadScript.score);
+		PlayerPrefs.SetInt("cur_coin", roadScript.coins);
+		//set total coins too
+		PlayerPrefs.SetInt("total_coin", roadScript.coins + PlayerPrefs.GetInt("total_coin", 0));
+		//store the score in the first high score slot it beats
+		for (int i = 0;i < 5;i++) {
+			// Keys run from high_score_0 to high_score_4; unset slots read as 0.
+			if(PlayerPrefs.GetInt(RuntimeServices.op_Addition("high_score_", i)) < roadScript.score){
+				PlayerPrefs.SetInt(RuntimeServices.op_Addition("high_score_", i), roadScript.score);
+				break;
+			}
+		}
+		Application.LoadLevel("_menu");
+		yield return null;
+	}
+}
