@@ -127,7 +127,7 @@ public class Road : MonoBehaviour {
 		tr.parent=transform;
 		// Eases toward the follow offset until within 0.2 units, then the last two lines snap it
 		// exactly.
-		while((tr.position-new Vector3(0, 1, (-0.6F))).magnitude>0.2F)
+		while((tr.localPosition-new Vector3(0, 1, (-0.6F))).magnitude>0.2F)
 		{
 			tr.localPosition=Vector3.Lerp(tr.localPosition,new Vector3(0, 1, -0.6F),Time.deltaTime*1);
 			
@@ -156,6 +156,7 @@ public class Road : MonoBehaviour {
 	
 	public void Start () {
 		
+		startGame=true;
 		gameCounts++;
 		PlayerPrefs.SetInt("TotalGames", gameCounts);
 		Debug.Log("Games played: " + gameCounts);
