@@ -15,17 +15,10 @@ while (!GameScene.Over && (line = Console.ReadLine()) != null) {
 	if (word.Length == 0) continue;
 	if (int.TryParse(word[0], out int frames)) GameScene.Run(frames);
 	else if (word[0] == "tilt" && word.Length == 2) Input.acceleration = new Vector3(float.Parse(word[1]), 0, 0);
-	else if (word[0] == "touch" && word.Length == 4 && Enum.TryParse(word[1], out TouchPhase phase)) {
-		Input.touches = new[] { new Touch { phase = phase, position = new Vector2(float.Parse(word[2]), float.Parse(word[3])) } };
-		GameScene.Run(1);
-		Input.touches = new Touch[0];
-	}
+	else if (word[0] == "touch" && word.Length == 4 && Enum.TryParse(word[1], out TouchPhase phase))
+		GameScene.Finger(phase, float.Parse(word[2]), float.Parse(word[3]));
 	else if (word[0] == "show") Show();
-	else if (Enum.TryParse(word[0], out KeyCode key)) {
-		Input.keys.Add(key);
-		GameScene.Run(1);
-		Input.keys.Clear();
-	}
+	else if (Enum.TryParse(word[0], out KeyCode key)) GameScene.Press(key);
 	else {
 		Console.WriteLine("unknown command: " + line);
 		continue;
