@@ -60,7 +60,7 @@ namespace UnityEngine {
 
 		internal static List<Component> Live() {
 			List<Component> live = new List<Component>();
-			foreach (GameObject g in objects.ToArray())
+			foreach (GameObject g in objects)
 				if (g.activeInHierarchy) live.AddRange(g.components);
 			return live;
 		}
@@ -73,7 +73,7 @@ namespace UnityEngine {
 		// Start comes before a behaviour's first step; disabled ones and those on inactive objects are passed over.
 		static void Each(string method) {
 			foreach (Component c in Live())
-				if (c is Behaviour b && b.enabled && !b.gameObject.destroyed && b.gameObject.activeInHierarchy) {
+				if (c is Behaviour b && b.enabled && b.gameObject.activeInHierarchy) {
 					if (!b.started) { b.started = true; Call(b, "Start"); }
 					Call(b, method);
 				}
