@@ -48,8 +48,9 @@ namespace UnityEngine {
 			}
 			foreach (Component c in Live())
 				if (c is Animation a) a.Step(Time.deltaTime);
-			if (Camera.main != null)
-				foreach (Component c in Camera.main.gameObject.components.ToArray()) Call(c, "OnPreRender");
+			Camera main = Camera.main;
+			if (main != null)
+				foreach (Component c in main.gameObject.components.ToArray()) Call(c, "OnPreRender");
 			foreach ((GameObject, float) d in destroys.ToArray())
 				if (d.Item2 <= Time.time) { destroys.Remove(d); Remove(d.Item1); }
 			if (Application.pending != null) Load(Application.pending);

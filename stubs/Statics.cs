@@ -75,8 +75,10 @@ namespace UnityEngine {
 				if (prefs == null) {
 					prefs = new Dictionary<string, string>();
 					if (File.Exists(file))
-						foreach (string line in File.ReadAllLines(file))
-							if (line.IndexOf('=') > 0) prefs[line.Substring(0, line.IndexOf('='))] = line.Substring(line.IndexOf('=') + 1);
+						foreach (string line in File.ReadAllLines(file)) {
+							int at = line.IndexOf('=');
+							if (at > 0) prefs[line.Substring(0, at)] = line.Substring(at + 1);
+						}
 				}
 				return prefs;
 			}
