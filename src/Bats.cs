@@ -18,7 +18,7 @@ public class Bats : MonoBehaviour
 		if (transform.position.z - Camera.main.transform.position.z < -10 || !(transform.position.z - Camera.main.transform.position.z <= 200.0f))
 		{
 			float batPos = Random.Range (-0.7f, 1.3f);
-			float batDist = Random.Range (250, 200);
+			float batDist = Random.Range (25, 20);
 			// Shared by all bats, so each one lands past the last one placed.
 			lastPosition += batDist;
 			gameObject.transform.localPosition = new Vector3 (batPos, -0.5f, lastPosition);

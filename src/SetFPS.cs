@@ -8,7 +8,13 @@ public class SetFPS : MonoBehaviour {
 
     public void Awake() 
 	{
-		// Only the Android value is applied, on every platform.
+		// The Android value, unless the player runs on iOS, Windows or OSX.
 		Application.targetFrameRate = setfpsAndroid;
+		if (Application.platform == RuntimePlatform.IPhonePlayer)
+			Application.targetFrameRate = setfpsIOS;
+		else if (Application.platform == RuntimePlatform.WindowsPlayer)
+			Application.targetFrameRate = setfpsWindows;
+		else if (Application.platform == RuntimePlatform.OSXPlayer)
+			Application.targetFrameRate = setfpsOSX;
 	}
 }

@@ -7,6 +7,8 @@ using System.Linq;
 namespace UnityEngine {
 	public enum KeyCode { Space, UpArrow, DownArrow, Escape }
 
+	public enum RuntimePlatform { Android, IPhonePlayer, WindowsPlayer, OSXPlayer }
+
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch {
@@ -52,6 +54,8 @@ namespace UnityEngine {
 	// A level asked for loads at the end of the frame.
 	public static class Application {
 		public static int targetFrameRate = -1;
+		// The stand-in plays the phone the game is built for.
+		public static readonly RuntimePlatform platform = RuntimePlatform.Android;
 		public static int loadedLevel;
 		public static string loadedLevelName;
 		internal static object pending;

@@ -201,14 +201,15 @@ public class GameTests {
 		Transform bat = GameObject.Find("bat").transform, car = GameObject.Find("car").transform;
 		Transform zombie = GameObject.Find("zombie").transform, girl = GameObject.Find("zombieGirl").transform;
 		Assert.Equal(Bats.lastPosition, bat.position.z);
-		Assert.InRange(bat.position.z, 201, 250);
+		Assert.InRange(bat.position.z, 21, 25);
 		Assert.InRange(car.position.z, 21, 30);
 		Assert.InRange(zombie.position.z, 21, 40);
 		Assert.InRange(girl.position.z, 15, 19);
 		Assert.Equal(new[] { TrafficController.lastPosition, ZombieGenerate.lastPosition, ZombieGirl.lastPosition }, new[] { car.position.z, zombie.position.z, girl.position.z });
-		float last = TrafficController.lastPosition;
+		float last = TrafficController.lastPosition, batLast = Bats.lastPosition;
 		GameScene.Run(1);
 		Assert.Equal(last, car.position.z);
+		Assert.Equal(batLast, bat.position.z);
 		car.position = new Vector3(0, 0, -20);
 		GameScene.Run(1);
 		Assert.InRange(car.position.z - last, 21, 30);
