@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class CharacterOneAnimation : MonoBehaviour
@@ -113,8 +112,8 @@ public class CharacterOneAnimation : MonoBehaviour
 		//store the score in the first high score slot it beats
 		for (int i = 0;i < 5;i++) {
 			// Missing slots read as 0, so any positive score fills them.
-			if(PlayerPrefs.GetInt(RuntimeServices.op_Addition("high_score_", i)) < roadScript.score){
-				PlayerPrefs.SetInt(RuntimeServices.op_Addition("high_score_", i), roadScript.score);
+			if(PlayerPrefs.GetInt("high_score_" + i) < roadScript.score){
+				PlayerPrefs.SetInt("high_score_" + i, roadScript.score);
 				break;
 			}
 		}

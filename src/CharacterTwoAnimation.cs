@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class CharacterTwoAnimation : MonoBehaviour
@@ -113,8 +112,8 @@ public class CharacterTwoAnimation : MonoBehaviour
 		//store the score in the first high score slot it beats
 		for (int i = 0;i < 5;i++) {
 			// Keys run from high_score_0 to high_score_4; unset slots read as 0.
-			if(PlayerPrefs.GetInt(RuntimeServices.op_Addition("high_score_", i)) < roadScript.score){
-				PlayerPrefs.SetInt(RuntimeServices.op_Addition("high_score_", i), roadScript.score);
+			if(PlayerPrefs.GetInt("high_score_" + i) < roadScript.score){
+				PlayerPrefs.SetInt("high_score_" + i, roadScript.score);
 				break;
 			}
 		}
