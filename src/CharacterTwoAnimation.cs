@@ -104,7 +104,7 @@ public class CharacterTwoAnimation : MonoBehaviour
 		while (animation.isPlaying)
 			yield return null;
 		//score and stuff and then reload the main menu
-		Road roadScript = (Road)((Road)Object.FindObjectOfType(typeof(Road))).GetComponent(typeof(Road));
+		Road roadScript = (Road)Object.FindObjectOfType(typeof(Road));
 		PlayerPrefs.SetInt("cur_score", roadScript.score);
 		PlayerPrefs.SetInt("cur_coin", roadScript.coins);
 		//set total coins too
