@@ -36,22 +36,22 @@ public class CharacterOneAnimation : MonoBehaviour
 		
 		// Only one finger is tracked at a time. SwipeID -1 means none, so a second finger touching
 		// down is ignored.
-		foreach (Touch value in Input.touches)
+		foreach (Touch touch in Input.touches)
 		{
-			Vector2 p = value.position;
-			if (value.phase == TouchPhase.Began && SwipeID == -1)
+			Vector2 p = touch.position;
+			if (touch.phase == TouchPhase.Began && SwipeID == -1)
 			{
-				SwipeID = value.fingerId;
+				SwipeID = touch.fingerId;
 				StartPos = p;
 			}
 			else
 			{
-				if (value.fingerId == SwipeID)
+				if (touch.fingerId == SwipeID)
 				{
 					Vector2 Swipe = p - StartPos;
 					// A swipe fires once it passes minMovement pixels. Clearing SwipeID stops the
 					// same drag from firing again.
-					if (value.phase == TouchPhase.Moved && Swipe.magnitude > minMovement)
+					if (touch.phase == TouchPhase.Moved && Swipe.magnitude > minMovement)
 					{
 						SwipeID = -1;
 						// Mostly horizontal swipes are ignored; up jumps, down slides.
@@ -71,7 +71,7 @@ public class CharacterOneAnimation : MonoBehaviour
 					}
 					else
 					{
-						if (value.phase == TouchPhase.Ended || value.phase == TouchPhase.Canceled)
+						if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 						{
 							SwipeID = -1;
 						}

@@ -36,22 +36,22 @@ public class CharacterTwoAnimation : MonoBehaviour
 		
 		// Tracks one finger at a time. SwipeID -1 means free, and other fingers are ignored until
 		// the tracked one ends or swipes.
-		foreach (Touch value in Input.touches)
+		foreach (Touch touch in Input.touches)
 		{
-			Vector2 p = value.position;
-			if (value.phase == TouchPhase.Began && SwipeID == -1)
+			Vector2 p = touch.position;
+			if (touch.phase == TouchPhase.Began && SwipeID == -1)
 			{
-				SwipeID = value.fingerId;
+				SwipeID = touch.fingerId;
 				StartPos = p;
 			}
 			else
 			{
-				if (value.fingerId == SwipeID)
+				if (touch.fingerId == SwipeID)
 				{
 					Vector2 Swipe = p - StartPos;
 					// Past minMovement pixels the swipe fires once. Resetting SwipeID stops the
 					// same drag from triggering again.
-					if (value.phase == TouchPhase.Moved && Swipe.magnitude > minMovement)
+					if (touch.phase == TouchPhase.Moved && Swipe.magnitude > minMovement)
 					{
 						SwipeID = -1;
 						// Swipes more sideways than vertical do nothing.
@@ -71,7 +71,7 @@ public class CharacterTwoAnimation : MonoBehaviour
 					}
 					else
 					{
-						if (value.phase == TouchPhase.Ended || value.phase == TouchPhase.Canceled)
+						if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 						{
 							SwipeID = -1;
 						}
