@@ -351,10 +351,10 @@ int sc=0;
 		GameSetting.curCoin=coins;
 		
 		// Distance is stored as twice the number of road units laid.
-		PlayerPrefs.SetInt("Distance",(int)startPositionValue*2);
+		PlayerPrefs.SetInt("Distance",startPositionValue*2);
 		
 		if(PlayerPrefs.GetInt("LongestDistance")<startPositionValue*2)
-			PlayerPrefs.SetInt("LongestDistance",(int)startPositionValue*2);
+			PlayerPrefs.SetInt("LongestDistance",startPositionValue*2);
 		
 		PlayerPrefs.SetInt("LastScore",score);
 		
