@@ -403,11 +403,9 @@ int sc=0;
 				
 				
 				
-				float z=Camera.main.transform.position.z+0.5F;
-				Vector3 q;
-				q=Camera.main.transform.position;
+				Vector3 q=Camera.main.transform.position;
 				
-				q.z=z;
+				q.z+=0.5F;
 				
 				Camera.main.transform.position=q;
 				
@@ -423,20 +421,14 @@ int sc=0;
 			{
 				this.transform.Rotate(0,0,Time.deltaTime*30);
 				
-				float y;
-				Vector3 p;
+				Vector3 p=this.transform.position;
 				
-				y=this.transform.position.y-Time.deltaTime*0.15F;
-				p=this.transform.position;
-				p.y=y;
+				p.y-=Time.deltaTime*0.15F;
 				
 				this.transform.position=p;
 				
-				int x;
-				Vector3 p1;
-				x=0;
-				p1=this.transform.position;
-				p1.x=x;
+				Vector3 p1=this.transform.position;
+				p1.x=0;
 				
 				this.transform.position=p1;
 				
