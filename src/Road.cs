@@ -333,13 +333,13 @@ public class Road : MonoBehaviour {
 		
 	}
 	
-int sc=0;
+int scoreSteps=0;
 	public void Update()
 	{
 		// Every 10000 points raises speed by 10 while speed is 230 or less, so it tops out at 240.
-		if(score/10000>sc)
+		if(score/10000>scoreSteps)
 		{
-			sc=score/10000;
+			scoreSteps=score/10000;
 			if(speed<=230)
 				speed+=10;
 		}
