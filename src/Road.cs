@@ -366,17 +366,17 @@ int scoreSteps=0;
 		
 		if(!stopGame && startGame)
 		{
-			// Tilt is doubled, so a 0.5 x-acceleration gives a value of 1.
-			float value=Input.acceleration.x/0.5f;
+			// The x-acceleration is doubled, so 0.5 gives a tilt of 1.
+			float tilt=Input.acceleration.x/0.5f;
 			
 			// Inside maxPos the player steers freely; outside, only tilt back toward the range is
 			// applied, otherwise it moves straight ahead.
 			if(this.gameObject.transform.position.x>=maxPos[0] && this.gameObject.transform.position.x<=maxPos[1])
-				this.gameObject.transform.Translate(new Vector3(value*5,0,3) * speed * Time.deltaTime/100); 
-			else if(this.gameObject.transform.position.x<maxPos[0] && value>0)
-				this.gameObject.transform.Translate(new Vector3(value*5,0,3)* speed * Time.deltaTime/100); 
-			else if(this.gameObject.transform.position.x>maxPos[1] && value<0)
-				this.gameObject.transform.Translate(new Vector3(value*5,0,3)* speed * Time.deltaTime/100); 
+				this.gameObject.transform.Translate(new Vector3(tilt*5,0,3) * speed * Time.deltaTime/100); 
+			else if(this.gameObject.transform.position.x<maxPos[0] && tilt>0)
+				this.gameObject.transform.Translate(new Vector3(tilt*5,0,3)* speed * Time.deltaTime/100); 
+			else if(this.gameObject.transform.position.x>maxPos[1] && tilt<0)
+				this.gameObject.transform.Translate(new Vector3(tilt*5,0,3)* speed * Time.deltaTime/100); 
 			else 
 				this.gameObject.transform.Translate(new Vector3(0,0,3)* speed * Time.deltaTime/100); 
 		}
