@@ -15,7 +15,7 @@ public class Bats : MonoBehaviour
 	public virtual IEnumerator  Bat ()
 	{
 		// Only bats over 10 units behind or 200 ahead of the camera are moved.
-		if (transform.position.z - Camera.main.transform.position.z < -10 || !(transform.position.z - Camera.main.transform.position.z <= 200.0f))
+		if (transform.position.z - Camera.main.transform.position.z < -10 || transform.position.z - Camera.main.transform.position.z > 200.0f)
 		{
 			float batPos = Random.Range (-0.7f, 1.3f);
 			float batDist = Random.Range (25, 20);
